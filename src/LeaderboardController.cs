@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using TMPro;
+
+public class LeaderboardController : MonoBehaviour
+{
+
+    private int lastScore;
+    private int highScore;
+    private PlayerController player;
+    public TextMeshProUGUI highScoreText;
+    public TextMeshProUGUI lastScoreText;
+    public AudioSource buton;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        lastScore = 0;
+        highScore = 0;
+        player = FindObjectOfType<PlayerController>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // The stored value is used when present; the player's score is only the fallback.
+        lastScore = PlayerPrefs.GetInt(player.scorePrefsName, player.score);
+        // A new value is drawn each frame from 100 to 998, so the displayed high score changes
+        // every frame.
+        highScore = Random.Range(100, 999);
+
+        // The last score replaces it when it is greater than or equal.
+        if (lastScore >= highScore)
+        {
+            highScore = lastScore;
+        }
+
+        lastScoreText.text = lastScore.ToString();
+        highScoreText.text = highScore.ToString();
+
+    }
+
+    public void MainMenu()
+    {
+        SceneManager.LoadScene("MainMenu", LoadSceneMode.Single);
+        Instantiate(buton);
+    }
+}
