@@ -87,15 +87,15 @@ public class EnemyController : MonoBehaviour
         //Creamos un vector 2 operable que representara la posicion actual del rigidbody
         Vector2 position = rigidbody2D.position;
 
-        // When horizontal is true the motion is along y, and otherwise along x.
+        // When horizontal is true the motion is along x, and otherwise along y.
         if (horizontal)
         {
-            position.y += Time.deltaTime * speed * direction;
+            position.x += Time.deltaTime * speed * direction;
             Debug.Log(direction);
         }
         else
         {
-            position.x += Time.deltaTime * speed * direction;
+            position.y += Time.deltaTime * speed * direction;
             Debug.Log(direction);
         }
 

@@ -16,7 +16,7 @@ public class LeaderboardController : MonoBehaviour
     void Start()
     {
         lastScore = 0;
-        highScore = 0;
+        highScore = Random.Range(100, 999);
         player = FindObjectOfType<PlayerController>();
     }
 
@@ -25,10 +25,6 @@ public class LeaderboardController : MonoBehaviour
     {
         // The stored value is used when present; the player's score is only the fallback.
         lastScore = PlayerPrefs.GetInt(player.scorePrefsName, player.score);
-        // A new value is drawn each frame from 100 to 998, so the displayed high score changes
-        // every frame.
-        highScore = Random.Range(100, 999);
-
         // The last score replaces it when it is greater than or equal.
         if (lastScore >= highScore)
         {

@@ -238,6 +238,10 @@ public class PlayerController : MonoBehaviour
             // the win.
             if (enableShoot)
             {
+                //Creamos una variable que vaya contando cuantas destruccione sha sido con esto
+                //Pueda sumar 1 en cada disparo
+                counterWin += 1;
+
                 Launch();
                 Debug.Log("Dispara residuos");
                 Instantiate(shoot);
@@ -247,10 +251,6 @@ public class PlayerController : MonoBehaviour
 
                 //Reset del conteo de los residuos para que contente desde cero
                 countWastes = 0;
-
-                //Creamos una variable que vaya contando cuantas destruccione sha sido con esto
-                //Pueda sumar 1 en cada disparo
-                counterWin += 1;
             }
             else
             {
