@@ -15,7 +15,6 @@ public static class Game
     const float Step = 0.1f;
     static readonly string[] kinds = { "Organic", "Usable", "NotUsable" };
     static readonly string[] colliderTags = { "Org", "Usa", "Not" };
-    static readonly List<GameObject> panels = new List<GameObject>();
     static readonly HashSet<GameObject> missed = new HashSet<GameObject>();
 
     public static void Main()
@@ -32,9 +31,9 @@ public static class Game
     public static string Start()
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        Scene("MainMenu", MainMenu);
-        Scene("InGame", InGame);
-        Scene("GameOver", GameOver);
+        Engine.Register("MainMenu", MainMenu);
+        Engine.Register("InGame", InGame);
+        Engine.Register("GameOver", GameOver);
         Engine.Load("MainMenu");
         Engine.Frame(Step);
         return Screen();
@@ -113,7 +112,7 @@ public static class Game
         {
             screen.AppendLine(text.name + ": " + text.GetComponent<TextMeshProUGUI>().text);
         }
-        foreach (GameObject panel in panels) screen.AppendLine(panel.name + (panel.activeSelf ? ": shown" : ": hidden"));
+        foreach (GameObject panel in Engine.objects.Where(o => o.name.EndsWith(" panel"))) screen.AppendLine(panel.name + (panel.activeSelf ? ": shown" : ": hidden"));
         Slider slider = UnityEngine.Object.FindObjectOfType<Slider>();
         if (slider != null) screen.AppendLine("volume slider: " + slider.value + ", AudioListener.volume: " + AudioListener.volume);
         GameObject player = GameObject.FindGameObjectWithTag("Player");
@@ -128,23 +127,13 @@ public static class Game
         return screen.ToString().TrimEnd();
     }
 
-    static void Scene(string name, Action build)
-    {
-        Engine.Register(name, () =>
-        {
-            panels.Clear();
-            missed.Clear();
-            build();
-        });
-    }
-
     static void MainMenu()
     {
         SceneController();
         var menu = new GameObject("MainMenuController").AddComponent<MainMenuController>();
-        menu.optionsMenu = Panel("options panel");
-        menu.creditsMenu = Panel("credits panel");
-        menu.howToMenu = Panel("how-to panel");
+        menu.optionsMenu = new GameObject("options panel");
+        menu.creditsMenu = new GameObject("credits panel");
+        menu.howToMenu = new GameObject("how-to panel");
         menu.buton = Sound("buton");
         var volume = new GameObject("VolumenController").AddComponent<VolumenController>();
         volume.slider = new GameObject("Slider").AddComponent<Slider>();
@@ -186,7 +175,7 @@ public static class Game
         controller.sceneController = scene;
         new GameObject("FailedCaught").AddComponent<FailedCaught>().failed = Sound("failed");
         var pause = new GameObject("PauseController").AddComponent<PauseController>();
-        pause.optionsMenu = Panel("pause panel");
+        pause.optionsMenu = new GameObject("pause panel");
         pause.scene = scene;
         pause.buton = Sound("buton");
     }
@@ -207,13 +196,6 @@ public static class Game
         var controller = new GameObject("SceneController").AddComponent<SceneController>();
         controller.buton = Sound("buton");
         return controller.gameObject;
-    }
-
-    static GameObject Panel(string name)
-    {
-        var panel = new GameObject(name);
-        panels.Add(panel);
-        return panel;
     }
 
     static TextMeshProUGUI Text(string name) => new GameObject(name).AddComponent<TextMeshProUGUI>();

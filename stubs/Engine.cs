@@ -14,7 +14,6 @@ namespace UnityEngine
         public static bool quit;
         internal static readonly List<(Object obj, float time)> destroys = new List<(Object, float)>();
         internal static string loading;
-        internal static bool quitting;
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly HashSet<Component> started = new HashSet<Component>();
 
@@ -34,8 +33,8 @@ namespace UnityEngine
         public static GameObject Prefab(string name) => new GameObject(name, false);
 
         /// <summary>
-        /// One frame: Start, then the input and collision events, then Update, the pending Destroys, a pending
-        /// scene load and a pending quit.
+        /// One frame: Start, then the input and collision events, then Update, the pending Destroys and a pending
+        /// scene load; a quit ends the run after the frame.
         /// </summary>
         public static void Frame(float length, KeyCode key = KeyCode.None, float horizontal = 0f, Action events = null)
         {
@@ -61,7 +60,6 @@ namespace UnityEngine
             }
             if (loading != null) Load(loading);
             loading = null;
-            quit |= quitting;
         }
 
         internal static void Enter(GameObject gameObject)

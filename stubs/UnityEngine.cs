@@ -79,8 +79,6 @@ namespace UnityEngine
             return component;
         }
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
@@ -100,7 +98,7 @@ namespace UnityEngine
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
+        public bool CompareTag(string tag) => gameObject.tag == tag;
     }
 
     public class Behaviour : Component
@@ -176,7 +174,7 @@ namespace UnityEngine
         internal static KeyCode key;
         internal static float horizontal;
         public static float GetAxisRaw(string axisName) => axisName == "Horizontal" ? horizontal : 0f;
-        public static bool GetKeyDown(KeyCode key) => key != KeyCode.None && key == Input.key;
+        public static bool GetKeyDown(KeyCode key) => key == Input.key;
     }
 
     public static class Random
@@ -212,6 +210,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static void Quit() => Engine.quitting = true;
+        public static void Quit() => Engine.quit = true;
     }
 }
