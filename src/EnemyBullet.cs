@@ -40,9 +40,8 @@ public class EnemyBullet : MonoBehaviour
             Destroy(gameObject);
         }
 
-        // An empty array is not null, so the sound plays on every collision, including the player
-        // hit.
-        if (sticks != null)
+        // The sound plays only when the item hits one of the sticks found in Start.
+        if (System.Array.IndexOf(sticks, other.gameObject) >= 0)
         {
             Instantiate(stickHit);
         }

@@ -16,7 +16,7 @@ public class LeaderboardController : MonoBehaviour
     void Start()
     {
         lastScore = 0;
-        highScore = Random.Range(100, 999);
+        highScore = PlayerPrefs.GetInt("HighScore", 0);
         player = FindObjectOfType<PlayerController>();
     }
 
@@ -25,10 +25,11 @@ public class LeaderboardController : MonoBehaviour
     {
         // The stored value is used when present; the player's score is only the fallback.
         lastScore = PlayerPrefs.GetInt(player.scorePrefsName, player.score);
-        // The last score replaces it when it is greater than or equal.
+        // The last score replaces it, and is saved, when it is greater than or equal.
         if (lastScore >= highScore)
         {
             highScore = lastScore;
+            PlayerPrefs.SetInt("HighScore", highScore);
         }
 
         lastScoreText.text = lastScore.ToString();
@@ -39,6 +40,6 @@ public class LeaderboardController : MonoBehaviour
     public void MainMenu()
     {
         SceneManager.LoadScene("MainMenu", LoadSceneMode.Single);
-        Instantiate(buton);
+        DontDestroyOnLoad(Instantiate(buton));
     }
 }

@@ -87,8 +87,8 @@ public class PlayerController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // With vSync off the frame rate is not capped by the display, and rotation speed is per
-        // frame.
+        // With vSync off the frame rate is not capped by the display; rotation is scaled by
+        // deltaTime, so its speed is per second.
         QualitySettings.vSyncCount = 0;
 
         //Obtenemos el rigidbody2d del gameobject
@@ -100,9 +100,10 @@ public class PlayerController : MonoBehaviour
         //Inicializa el puntaje
         scorePrefsName = "Score";
         score = 0;
+        PlayerPrefs.SetInt(scorePrefsName, score);
 
         //Inicializamos la velocidad
-        speed = 0.5f;
+        speed = 30f;
 
         //Inicializamos movimientos
         moving1 = false;
@@ -162,14 +163,13 @@ public class PlayerController : MonoBehaviour
 
         if (moving1)
         {
-            // The rotation is per frame and not scaled by deltaTime, so its speed depends on the
-            // frame rate and continues while paused.
-            transform.Rotate(0, 0, -speed);
+            // Scaled by deltaTime, so the speed is in degrees per second and stops while paused.
+            transform.Rotate(0, 0, -speed * Time.deltaTime);
         }
 
         if (moving2)
         {
-            transform.Rotate(0, 0, speed);
+            transform.Rotate(0, 0, speed * Time.deltaTime);
         }
 
         // K cycles the bins organic, reusable, non-reusable, then back to organic.
@@ -348,7 +348,7 @@ public class PlayerController : MonoBehaviour
         if (counterWin == 3)
         {
             sceneController.GetComponent<SceneController>().GameOver();
-            Instantiate(enemyDefeated);
+            DontDestroyOnLoad(Instantiate(enemyDefeated));
         }
     }
 

@@ -10,7 +10,7 @@ public class SceneController : MonoBehaviour
     public void Play()
     {
         SceneManager.LoadScene("InGame", LoadSceneMode.Single);
-        Instantiate(buton);
+        DontDestroyOnLoad(Instantiate(buton));
     }
 
     public void GameOver()

@@ -14,11 +14,11 @@ public class VolumenController : MonoBehaviour
     private void Start()
     {
 
-        // Defaults to full volume; if the slider has ChangeSlider as its listener, this assignment
-        // also applies the saved value.
+        // Defaults to full volume; the slider's value is applied below, as the listener is not
+        // called when the saved value equals the slider's.
         slider.value = PlayerPrefs.GetFloat("VolumenAudio", 1f);
         //Metodo para decirle si el audio es 0 queda mudo y si es 1 se escucha, asignamos el valor del slider
-        AudioListener.volume = sliderValue;
+        AudioListener.volume = slider.value;
     }
 
     /// <summary>

@@ -16,15 +16,16 @@ namespace UnityEngine
         internal static string loading;
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly HashSet<Component> started = new HashSet<Component>();
+        internal static readonly HashSet<GameObject> kept = new HashSet<GameObject>();
 
         public static void Register(string name, Action build) => builders[name] = build;
 
-        /// <summary>Destroys the whole scene and runs the builder of that name.</summary>
+        /// <summary>Destroys the whole scene, but for the objects kept by DontDestroyOnLoad, and runs the builder of that name.</summary>
         public static void Load(string name)
         {
-            objects.Clear();
-            destroys.Clear();
-            started.Clear();
+            objects.RemoveAll(o => !kept.Contains(o));
+            destroys.RemoveAll(d => !objects.Contains(Object.Owner(d.obj)));
+            started.RemoveWhere(c => !objects.Contains(c.gameObject));
             scene = name;
             builders[name]();
         }

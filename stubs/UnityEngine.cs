@@ -37,12 +37,14 @@ namespace UnityEngine
             Engine.destroys.Add((obj, Time.time + t));
         }
 
+        public static void DontDestroyOnLoad(Object target) => Engine.kept.Add(Owner(target));
+
         public static T FindObjectOfType<T>() where T : Object
         {
             return Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
         }
 
-        static GameObject Owner(Object obj)
+        internal static GameObject Owner(Object obj)
         {
             return obj as GameObject ?? ((Component)obj).gameObject;
         }

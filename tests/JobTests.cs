@@ -77,8 +77,10 @@ public class JobTests
     public void CollectorTurnsBothWays()
     {
         Run("click Play");
-        Assert.Contains("angle: 355,", Run("right 10"));
-        Assert.Contains("angle: 5,", Run("left 20"));
+        Assert.Contains("angle: 330,", Run("right 10"));
+        Assert.Contains("angle: 30,", Run("left 20"));
+        Run("key Escape", "wait 0.1");
+        Assert.Contains("angle: 30,", Run("left 10"));
     }
 
     [Fact]
@@ -207,15 +209,17 @@ public class JobTests
     [Fact]
     public void LeaderboardHoldsStillAndGoesBackToTheMenu()
     {
+        PlayerPrefs.SetInt("HighScore", 0);
         Run("click Play");
         Catch(true);
         string board = Run("click GameOver");
         Assert.Equal("10", Line(board, "last score: "));
-        Assert.True(int.Parse(Line(board, "high score: ")) >= 10);
-        Assert.Equal(board, Run("wait 1"));
+        Assert.Equal("10", Line(board, "high score: "));
+        Assert.Equal("10", Line(Run("wait 1"), "high score: "));
         Assert.StartsWith("[MainMenu]", Run("click MainMenu"));
-        PlayerPrefs.SetInt("Score", 1000);
-        Assert.Equal("1000", Line(Run("click Play", "click GameOver"), "high score: "));
+        board = Run("click Play", "click GameOver");
+        Assert.Equal("0", Line(board, "last score: "));
+        Assert.Equal("10", Line(board, "high score: "));
     }
 
     [Fact]
