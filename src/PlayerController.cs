@@ -22,8 +22,8 @@ public class PlayerController : MonoBehaviour
     //Generamos la variable para el tiempo de no daño
     private float invincibleTimer;
     public float speed;
-    bool moving1;
-    bool moving2;
+    bool movingRight;
+    bool movingLeft;
 
 
     bool enableShoot;
@@ -106,8 +106,8 @@ public class PlayerController : MonoBehaviour
         speed = 30f;
 
         //Inicializamos movimientos
-        moving1 = false;
-        moving2 = false;
+        movingRight = false;
+        movingLeft = false;
 
         /**
          * Creamos el tiempo invencible esto incluye tener la variable
@@ -158,16 +158,16 @@ public class PlayerController : MonoBehaviour
         Time.timeScale = 1;
 
         // Only full raw input of 1 or -1 rotates, so partial axis values are ignored.
-        moving1 = Input.GetAxisRaw("Horizontal") == 1;
-        moving2 = Input.GetAxisRaw("Horizontal") == -1;
+        movingRight = Input.GetAxisRaw("Horizontal") == 1;
+        movingLeft = Input.GetAxisRaw("Horizontal") == -1;
 
-        if (moving1)
+        if (movingRight)
         {
             // Scaled by deltaTime, so the speed is in degrees per second and stops while paused.
             transform.Rotate(0, 0, -speed * Time.deltaTime);
         }
 
-        if (moving2)
+        if (movingLeft)
         {
             transform.Rotate(0, 0, speed * Time.deltaTime);
         }
