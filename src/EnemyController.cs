@@ -11,14 +11,14 @@ public class EnemyController : MonoBehaviour
     public bool horizontal;
 
 
-    //Creamos un temporizador employields para tiempos de movimiento
+    //Creamos un temporizador para tiempos de movimiento
     private float timerPosition;
     public float changeTimePosition;
 
     //Creamos variable para registrar modo de spawn
     private int direction = 1;
 
-    //Creamos un temporizador employields para la tasa de fuego
+    //Creamos un temporizador para la tasa de fuego
     private float fireRate;
 
     //Creamos variable de tiempo para disparar
