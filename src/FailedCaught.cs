@@ -21,12 +21,10 @@ public class FailedCaught : MonoBehaviour
 
         if (other.gameObject.GetComponent<EnemyBullet>() != null)
         {
-            {
-                // Goes through ChangeHealth, so misses during the invincibility window do not
-                // reduce health.
-                player.GetComponent<PlayerController>().ChangeHealth(-1);
-                Instantiate(failed);
-            }
+            // Goes through ChangeHealth, so misses during the invincibility window do not
+            // reduce health.
+            player.GetComponent<PlayerController>().ChangeHealth(-1);
+            Instantiate(failed);
         }
     }
 }
